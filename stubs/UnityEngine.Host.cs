@@ -47,7 +47,7 @@ namespace UnityEngine
 
             foreach (MonoBehaviour behaviour in Live())
             {
-                if (!behaviour.started && !behaviour.destroyed && behaviour.gameObject.activeSelf)
+                if (!behaviour.started && behaviour.enabled && !behaviour.destroyed && behaviour.gameObject.activeSelf)
                 {
                     behaviour.started = true;
                     behaviour.Send("Start");
