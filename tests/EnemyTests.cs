@@ -98,9 +98,9 @@ public class EnemyTests : GameTest
     [Fact]
     public void EnemyShots()
     {
-        var player = Level(); Make("Boss", "Untagged", 5f).AddComponent<HulkController>();
-        Make("Coach").AddComponent<FireCoachController>();
-        Make("Chimney").AddComponent<ChimneyController>().bulletForce = 5f; Step();
+        var player = Level(); Make("o", "Untagged", 5f).AddComponent<HulkController>();
+        Make("o").AddComponent<FireCoachController>();
+        Make("o").AddComponent<ChimneyController>().bulletForce = 5f; Step();
         Hits<EnemyBullet>(); Hits<ChipSingleBullet>(); Hits<ChipTrippleBullet>(); Hits<CrowEggBullet>();
         Hits<FireCoachBullet>(); Hits<BossFartBullet>(); Hits<BossFistBullet>("Enemy Ground");
         var v = Shot<EnemyBullet>(s => { s.moveSpeed = 5f; s.spray = 2f; }).velocity;
@@ -115,7 +115,7 @@ public class EnemyTests : GameTest
         // the boss faces the player, to the left
         In(Shot<BossFartBullet>(s => s.moveSpeedX = 5f).velocity.x, -5.5f, -4.5f);
         Assert.Equal(-480f, Shot<BossFistBullet>(s => s.moveSpeedX = 5f).angularVelocity);
-        var follower = Make("Follow").AddComponent<FollowPlayerBullet>(); Step();
+        var follower = Make("o").AddComponent<FollowPlayerBullet>(); Step();
         player.transform.position = new Vector2(3f, 4f); Step();
         Assert.Equal(player.transform.position, follower.transform.position);
     }
@@ -123,7 +123,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void EnemyHealth()
     {
-        Level(); var e = Make("Enemy", "Enemy"); var body = Body(e); var sprite = e.AddComponent<SpriteRenderer>();
+        Level(); var e = Make("o", "Enemy"); var body = Body(e); var sprite = e.AddComponent<SpriteRenderer>();
         Shaker(e, 0.5f); var h = e.AddComponent<EnemyHealthController>();
         h.myHealth = 3; h.knockBackForce = 10f; h.flashLength = 0.1f;
         h.hitParticles = Prefab("Hit"); h.deathParticles = blast; h.bigCoin = Prefab("Coin");
@@ -142,7 +142,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void Bat()
     {
-        Level(); var holder = Make("o", "Untagged", 5f); var bat = Make("BatBody", "Enemy", 5f);
+        Level(); var holder = Make("o", "Untagged", 5f); var bat = Make("o", "Enemy", 5f);
         var anim = bat.AddComponent<Animator>(); var sound = Sound(holder);
         var c = holder.AddComponent<BatController>();
         c.moveSpeed = 2f; c.wakeUpDistance = 8f; c.batToMoveAnim = anim; c.batToMoveRigidBody = Body(bat, 0f, true);
@@ -156,9 +156,9 @@ public class EnemyTests : GameTest
     [Fact]
     public void Cat()
     {
-        Level(); var cat = Make("Cat", "Enemy", 3f); var body = Body(cat, 1f, true);
+        Level(); var cat = Make("o", "Enemy", 3f); var body = Body(cat, 1f, true);
         var anim = cat.AddComponent<Animator>(); var purr = Sound(cat); var c = cat.AddComponent<CatController>();
-        c.jumpForceX = 2f; c.jumpForceY = 5f; c.awakeDistance = 4f; c.timeBetweenAwakes = 2f; c.miawSound = Sound(Make("M"));
+        c.jumpForceX = 2f; c.jumpForceY = 5f; c.awakeDistance = 4f; c.timeBetweenAwakes = 2f; c.miawSound = Sound(Make("o"));
         Step(); Assert.True(anim.GetBool("Jump") && purr.isPlaying && c.miawSound.isPlaying && cat.transform.localScale.x == 1f);
         In(body.velocity.x, -2.4f, -1.6f); Frames(1f);
         Assert.True(anim.GetBool("IsFalling") && !anim.GetBool("Jump")); body.velocity = Vector2.zero;
@@ -173,7 +173,7 @@ public class EnemyTests : GameTest
         crow.moveSpeed = 3f; crow.crowSound1 = crow.crowSound2 = Sound(prefab);
         crow.myExplosion = blast; crow.myFeathers = Prefab("Feathers"); crow.myBulletEgg = Prefab("Egg");
         Body(crow.myBulletEgg); crow.myBulletEgg.AddComponent<CrowEggBullet>();
-        var spawner = Make("Spawner", "Untagged", 0f, -7f); var s = spawner.AddComponent<CrowSpawner>();
+        var spawner = Make("o", "Untagged", 0f, -7f); var s = spawner.AddComponent<CrowSpawner>();
         s.crowToSpawn = prefab; s.collisionsBeforeFirstSpawn = 2; s.minTimeBetweenSpawns = 0.5f; Step();
         Touch(spawner, p); Assert.False(Took("Crow")); Touch(spawner, p); crow = Find<CrowController>();
         Assert.True(Math.Abs(crow.transform.position.x) <= 7f && crow.transform.position.y == 3f && Took("Crow"));
@@ -191,14 +191,14 @@ public class EnemyTests : GameTest
     [Fact]
     public void PatrolAndSpider()
     {
-        var e = Make("Enemy", "Enemy", 0f, 10f); var patrol = Body(e); var c = e.AddComponent<EnemyBasic>();
-        c.leftPoint = Make("L", "Untagged", -2f).transform; c.rightPoint = Make("R", "Untagged", 2f).transform;
+        var e = Make("o", "Enemy", 0f, 10f); var patrol = Body(e); var c = e.AddComponent<EnemyBasic>();
+        c.leftPoint = Make("o", "Untagged", -2f).transform; c.rightPoint = Make("o", "Untagged", 2f).transform;
         c.moveSpeed = 3f; c.movingRight = true; int ground = LayerMask.NameToLayer("Ground");
-        var spider = Make("Spider", "Enemy"); var body = Body(spider);
+        var spider = Make("o", "Enemy"); var body = Body(spider);
         var s = spider.AddComponent<SpiderController>(); s.moveSpeed = 2f;
         var turn = spider.AddComponent<ChangeDirection>(); turn.myParent = s; turn.whatIsWall = 1 << ground;
         Make("o", "Wall", -3f).AddComponent<BoxCollider2D>().gameObject.layer = ground;
-        Make("Post", "Untagged", 3f).AddComponent<BoxCollider2D>(); Frames(1f);
+        Make("o", "Untagged", 3f).AddComponent<BoxCollider2D>(); Frames(1f);
         Assert.True(patrol.velocity.x == -3f && e.transform.localScale.x == -1f && body.velocity.x == 2f);
         Frames(2.5f);
         Assert.True(patrol.velocity.x == 3f && e.transform.localScale.x == 1f && spider.transform.position.x > 3.5f);
@@ -207,20 +207,21 @@ public class EnemyTests : GameTest
     [Fact]
     public void Fish()
     {
-        Level(); var fish = Make("Fish", "Enemy", 2f); var body = Body(fish, 1f); var bite = Sound(fish);
+        Level(); var fish = Make("o", "Enemy", 2f); var body = Body(fish, 1f); var bite = Sound(fish);
         var c = fish.AddComponent<FishController>();
         c.distanceToAwake = 5f; c.forceY = 15f; c.timeBetweenJumps = 5f; c.splashParticle = Prefab("Splash"); c.burstParticle = blast;
         Step(); Assert.True(bite.isPlaying && body.velocity.y > 13f && fish.transform.rotation.z < 0f && fish.layer == 9);
         var water = Make("Water", "Water"); Touch(fish, water);
         Assert.False(Took("Splash")); Frames(3f);
         Assert.Equal(Quaternion.Euler(0f, 0f, 90f).z, fish.transform.rotation.z, 4); Touch(fish, water);
-        Assert.True(Took("Splash")); Touch(fish, Make("o", "Bullet")); Assert.True(Took("Blast"));
+        Assert.True(Took("Splash")); Touch(fish, water); Touch(fish, Make("o", "Bullet"));
+        Assert.True(!Took("Splash") && Took("Blast"));
     }
 
     [Fact]
     public void Skull()
     {
-        Level(); var skull = Make("Skull", "Enemy", -3f); var anim = skull.AddComponent<Animator>();
+        Level(); var skull = Make("o", "Enemy", -3f); var anim = skull.AddComponent<Animator>();
         var spit = Sound(skull); Shaker(skull, 1f); var c = skull.AddComponent<SkullController>();
         c.bullet = Prefab("Spit"); c.spawnPosition = skull; c.deathParticle = blast; c.shootFromDistance = 5f;
         c.theHead = Prefab("Head"); c.tombstoneMark = Prefab("Tomb"); Body(c.bullet);
@@ -248,10 +249,10 @@ public class EnemyTests : GameTest
     [Fact]
     public void FallingStone()
     {
-        Level(); var stone = Make("Stone", "Untagged", 3f); var body = Body(stone); Shaker(stone, 0.8f);
+        Level(); var stone = Make("o", "Untagged", 3f); var body = Body(stone); Shaker(stone, 0.8f);
         var c = stone.AddComponent<FallingStoneController>();
         c.gravityScale = 2f; c.whenToFall = 5f; c.crashParticles = Prefab("Crash"); c.stompParticles = blast;
-        c.fallingStones = Make("Stones"); c.rockFalling = Sound(Make("Fall")); c.startSound = Sound(Make("Start"));
+        c.fallingStones = Make("o"); c.rockFalling = Sound(Make("o")); c.startSound = Sound(Make("o"));
         Step(); Assert.True(body.gravityScale == 2f && c.startSound.isPlaying);
         // too slow to crash yet
         Touch(stone, Make("o", "Enemy")); Step(); Assert.True(stone != null && stone.tag == "Bullet");
@@ -263,7 +264,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void FallingPlatform()
     {
-        var player = Level(); var p = player.gameObject; var platform = Make("Platform");
+        var player = Level(); var p = player.gameObject; var platform = Make("o");
         var body = Body(platform, 1f, true); var box = platform.AddComponent<BoxCollider2D>();
         box.usedByEffector = true; var c = platform.AddComponent<FallingPlatform>();
         c.fallDelay = 0.5f; c.collisionDistance = 0.5f; Step();
@@ -277,10 +278,10 @@ public class EnemyTests : GameTest
     [Fact]
     public void Effects()
     {
-        var e = Make("Explosion"); var sprite = e.AddComponent<SpriteRenderer>(); var sound = Sound(e);
+        var e = Make("o"); var sprite = e.AddComponent<SpriteRenderer>(); var sound = Sound(e);
         var c = e.AddComponent<Explosion>(); c.sprite7 = new Sprite();
-        Make("Smoke").AddComponent<DestroyOverTime>().lifeTime = 0.6f; var fat = Make("Fat");
-        fat.AddComponent<FatSplash>().fatSplash = Prefab("Splash"); var cave = Sound(Make("Cave"));
+        Make("Smoke").AddComponent<DestroyOverTime>().lifeTime = 0.6f; var fat = Make("o");
+        fat.AddComponent<FatSplash>().fatSplash = Prefab("Splash"); var cave = Sound(Make("o"));
         cave.gameObject.AddComponent<CaveBreakSound>().caveBreakSound = cave;
         var rock = Make("o", "Rock", 2f, 3f); Touch(fat, rock); Touch(cave.gameObject, rock);
         Assert.Equal(rock.transform.position, GameObject.Find("Splash(Clone)").transform.position);
@@ -293,9 +294,9 @@ public class EnemyTests : GameTest
     [Fact]
     public void Bursts()
     {
-        Level().transform.localScale = new Vector3(-1f, 1f, 1f); var piece = Make("Piece"); var body = Body(piece);
+        Level().transform.localScale = new Vector3(-1f, 1f, 1f); var piece = Make("o"); var body = Body(piece);
         piece.AddComponent<SpriteRenderer>(); var b = piece.AddComponent<EnemyBurst>();
-        b.burstForceX = 4f; b.burstForceY = 6f; var boss = Make("BossPiece"); var bossBody = Body(boss);
+        b.burstForceX = 4f; b.burstForceY = 6f; var boss = Make("o"); var bossBody = Body(boss);
         boss.AddComponent<SpriteRenderer>(); var bb = boss.AddComponent<BossBurst>();
         bb.burstForceX = 3f; bb.burstForceY = 5f; Step();
         In(body.velocity.x, -4.4f, -2.8f); Assert.Equal(body.velocity.x * -1.5f, body.velocity.y, 4);
@@ -310,7 +311,7 @@ public class EnemyTests : GameTest
     {
         var rocket = Prefab("Rocket"); Body(rocket, 1f);
         rocket.AddComponent<FireWorks>().fireWorksExplode = Prefab("Boom");
-        Make("Spawner", "Untagged", 10f).AddComponent<FireWorksSpawner>().fireWorks = rocket; Frames(0.85f);
+        Make("o", "Untagged", 10f).AddComponent<FireWorksSpawner>().fireWorks = rocket; Frames(0.85f);
         var f = Find<FireWorks>();
         In(f.GetComponent<Rigidbody2D>().velocity.y, 17f, 28f); Assert.True(Took("Rocket")); Frames(1.3f);
         Assert.True(Took("Rocket") && f != null); Frames(2f); Assert.True(f == null && Took("Boom"));
