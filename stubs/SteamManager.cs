@@ -1,5 +1,6 @@
-// Stands in for Steamworks.NET's SteamManager: on Awake it starts the Steam stand-in with SteamAPI.Init();
-// Initialized is true from then until it is destroyed.
+// Stands in for Steamworks.NET's SteamManager: the first one to wake keeps its object across scene loads
+// and starts the Steam stand-in with SteamAPI.Init(); a later one destroys its object. Initialized is true
+// from then until the first one is destroyed.
 using Steamworks;
 using UnityEngine;
 
@@ -15,7 +16,13 @@ public class SteamManager : MonoBehaviour
 
     void Awake()
     {
+        if (s_instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
         s_instance = this;
+        DontDestroyOnLoad(gameObject);
         m_bInitialized = SteamAPI.Init();
     }
 

@@ -1,5 +1,5 @@
 // Stands in for Steamworks.NET (SteamAPI, SteamUserStats and their leaderboard types): the Steam client's
-// stats, achievements and leaderboards are kept in memory for one local user, from SteamAPI.Init() on.
+// stats, achievements and leaderboards are kept in memory for one local user, until EngineHost.Reset().
 // The real leaderboard calls are asynchronous (a SteamAPICall_t and a callback); here
 // FindOrCreateLeaderboard, FindLeaderboard, UploadLeaderboardScore and DownloadLeaderboardEntries
 // answer at once.
@@ -16,7 +16,6 @@ namespace Steamworks
 
     public struct LeaderboardEntry_t
     {
-        public int m_nGlobalRank;
         public int m_nScore;
     }
 
@@ -34,16 +33,14 @@ namespace Steamworks
 
     public enum ELeaderboardUploadScoreMethod
     {
-        k_ELeaderboardUploadScoreMethodKeepBest = 1,
-        k_ELeaderboardUploadScoreMethodForceUpdate = 2
+        k_ELeaderboardUploadScoreMethodKeepBest = 1
     }
 
     public static class SteamAPI
     {
-        // Starts a fresh client state.
+        // Starts the client; what was earned before is kept.
         public static bool Init()
         {
-            SteamUserStats.Clear();
             return true;
         }
     }
@@ -148,7 +145,7 @@ namespace Steamworks
         public static bool UploadLeaderboardScore(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardUploadScoreMethod eLeaderboardUploadScoreMethod, int nScore)
         {
             Leaderboard board = leaderboards[(int)hSteamLeaderboard.m_SteamLeaderboard - 1];
-            if (board.hasScore && eLeaderboardUploadScoreMethod == ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest)
+            if (board.hasScore)
             {
                 nScore = board.sortMethod == ELeaderboardSortMethod.k_ELeaderboardSortMethodAscending
                     ? Math.Min(board.score, nScore)
@@ -159,7 +156,7 @@ namespace Steamworks
             return true;
         }
 
-        // Ranks are 1-based. With one local user a board holds at most one entry, so it is already sorted.
+        // Ranks are 1-based. With one local user a board holds at most one entry, at rank 1.
         public static LeaderboardEntry_t[] DownloadLeaderboardEntries(SteamLeaderboard_t hSteamLeaderboard, int nRangeStart, int nRangeEnd)
         {
             Leaderboard board = leaderboards[(int)hSteamLeaderboard.m_SteamLeaderboard - 1];
@@ -167,7 +164,7 @@ namespace Steamworks
             {
                 return new LeaderboardEntry_t[0];
             }
-            return new LeaderboardEntry_t[] { new LeaderboardEntry_t { m_nGlobalRank = 1, m_nScore = board.score } };
+            return new LeaderboardEntry_t[] { new LeaderboardEntry_t { m_nScore = board.score } };
         }
     }
 }

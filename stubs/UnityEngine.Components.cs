@@ -13,23 +13,25 @@ namespace UnityEngine
         public float angularVelocity;
         public bool isKinematic;
         public float gravityScale = 1f;
-        public float mass = 1f;
 
         public Vector2 position { get { return transform.position; } set { transform.position = value; } }
 
-        // A force over one fixed step.
+        // A force over one fixed step, on a body of mass 1; a kinematic body takes no force.
         public void AddForce(Vector2 force)
         {
-            velocity += force * (EngineHost.fixedDeltaTime / mass);
+            if (!isKinematic)
+            {
+                velocity += force * EngineHost.fixedDeltaTime;
+            }
         }
 
+        // A kinematic body moves by its velocity without gravity.
         internal void Step(float step)
         {
-            if (isKinematic)
+            if (!isKinematic)
             {
-                return;
+                velocity += Physics2D.gravity * (gravityScale * step);
             }
-            velocity += Physics2D.gravity * (gravityScale * step);
             transform.position += (Vector3)(velocity * step);
         }
     }
@@ -40,7 +42,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = new Vector2(1f, 1f);
+        internal Vector2 size = new Vector2(1f, 1f);
         public bool usedByEffector;
     }
 
@@ -89,7 +91,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static Vector2 gravity = new Vector2(0f, -9.81f);
+        internal static readonly Vector2 gravity = new Vector2(0f, -9.81f);
 
         // The nearest box (its size around its transform's position) on a layer in the mask that the ray
         // meets within distance.

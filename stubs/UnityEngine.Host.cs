@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Stand-in only: what the engine does between the scripts. Step runs one frame; Quit ends the
-    /// application; Reset clears everything, for tests.
+    /// application; Reset clears everything, the Steam stand-in's memory too, for tests.
     /// </summary>
     public static class EngineHost
     {
@@ -106,7 +106,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Forgets every object, scene, coroutine and input, and restarts time.</summary>
+        /// <summary>Forgets every object, scene, coroutine, input and Steam's memory, and restarts time.</summary>
         public static void Reset()
         {
             foreach (GameObject gameObject in objects)
@@ -127,6 +127,7 @@ namespace UnityEngine
             AudioListener.volume = 1f;
             Input.Reset();
             EventSystem.current = null;
+            Steamworks.SteamUserStats.Clear();
         }
 
         static List<MonoBehaviour> Live()
@@ -216,7 +217,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
 
-        public static int frameCount { get; internal set; }
+        internal static int frameCount;
 
         public static float deltaTime { get { return EngineHost.inFixedStep ? EngineHost.fixedDeltaTime : EngineHost.deltaTime; } }
 
@@ -281,17 +282,17 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void LogWarning(object message)
+        internal static void LogWarning(object message)
         {
             Console.WriteLine("Warning: " + message);
         }
 
-        public static void LogError(object message)
+        internal static void LogError(object message)
         {
             Console.Error.WriteLine("Error: " + message);
         }
 
-        public static void LogException(Exception exception)
+        internal static void LogException(Exception exception)
         {
             Console.Error.WriteLine(exception);
         }
@@ -310,8 +311,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public struct Scene

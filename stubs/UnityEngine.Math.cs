@@ -61,7 +61,7 @@ namespace UnityEngine
         public static bool operator ==(Vector3 a, Vector3 b) { return Distance(a, b) * Distance(a, b) < 1e-10f; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
-        public static float Distance(Vector3 a, Vector3 b)
+        internal static float Distance(Vector3 a, Vector3 b)
         {
             return MathF.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z));
         }
@@ -74,11 +74,6 @@ namespace UnityEngine
                 return target;
             }
             return current + (target - current) * (maxDistanceDelta / distance);
-        }
-
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            return a + (b - a) * Mathf.Clamp01(t);
         }
 
         public override bool Equals(object other) { return other is Vector3 v && this == v; }

@@ -119,10 +119,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -198,8 +194,13 @@ namespace UnityEngine
             return EngineHost.objects.Find(o => o.active && !o.destroyed && o.name == name);
         }
 
+        // An inactive object gets no message.
         public void SendMessage(string methodName, object value)
         {
+            if (!active)
+            {
+                return;
+            }
             foreach (MonoBehaviour behaviour in Behaviours())
             {
                 behaviour.Send(methodName, value);
@@ -339,11 +340,6 @@ namespace UnityEngine
             EngineHost.coroutines.RemoveAll(c => c.owner == this && c.routine == routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            EngineHost.coroutines.Remove(routine);
-        }
-
         public void StopAllCoroutines()
         {
             EngineHost.coroutines.RemoveAll(c => c.owner == this);
@@ -475,7 +471,7 @@ namespace UnityEngine
 
     public class WaitForSecondsRealtime
     {
-        public float waitTime { get; set; }
+        internal readonly float waitTime;
 
         public WaitForSecondsRealtime(float time)
         {
