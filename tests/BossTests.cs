@@ -87,9 +87,8 @@ public class BossTests : GameTest
     [Fact]
     public void KollesFight()
     {
+        StartSteamBuild("Level9");
         KollesController k = Kolles(-2f, 12);
-        GameManager.instance.steamVersion = true;
-        GameManager.instance.gameObject.SendMessage("Start", null);
         KollesCutScene cut = Fill(Make("Cut").AddComponent<KollesCutScene>());
         cut.bossUI = k.bossUI;
         Frames(0.1f);
@@ -112,8 +111,7 @@ public class BossTests : GameTest
         Assert.True(k == null && k.bossLevelEnd.activeSelf && k.hugeBullet.activeSelf);
         Assert.Equal("secondTextToDisplay", Level().speechText.text);
         Assert.Equal(-5f, k.rightGround.transform.position.y);
-        Steamworks.SteamUserStats.GetAchievement("ACH_BOSS_3", out bool beaten);
-        Assert.True(beaten);
+        Assert.True(Achieved("ACH_BOSS_3"));
     }
 
     [Fact]

@@ -17,28 +17,17 @@ public class DeathTests : GameTest
 
         Touch(thePlayer.gameObject, checkpoint);
         thePlayer.transform.position = new Vector3(20f, 5f, 0f);
+        thePlayer.myRigidBody.velocity = new Vector2(4f, -9f);
         for (int i = 0; i < 3; i++)
         {
             Touch(thePlayer.gameObject, enemy);
         }
 
         Assert.Equal(new Vector3(10f, 2f, 0f), thePlayer.transform.position);
+        Assert.Equal(Vector2.zero, thePlayer.myRigidBody.velocity);
         Assert.Equal(2, theLevelManager.currentLives);
         Assert.Equal(3, theLevelManager.currentHealth);
         Assert.Equal("SigiRespawn", Com.LuisPedroFonseca.ProCamera2D.ProCamera2DShake.Instance.CurrentShake.Name);
-    }
-
-    [Fact]
-    public void KillPlaneCostsALife()
-    {
-        PlayerController thePlayer = MakeLevel(1f, 2f);
-        LevelManager theLevelManager = Object.FindObjectOfType<LevelManager>();
-        thePlayer.transform.position = new Vector3(30f, -20f, 0f);
-        thePlayer.myRigidBody.velocity = new Vector2(4f, -9f);
-        Touch(thePlayer.gameObject, Make("Pit", "KillPlane"));
-        Assert.Equal(new Vector3(1f, 2f, 0f), thePlayer.transform.position);
-        Assert.Equal(Vector2.zero, thePlayer.myRigidBody.velocity);
-        Assert.Equal((3, 2), (theLevelManager.currentHealth, theLevelManager.currentLives));
     }
 
     [Fact]

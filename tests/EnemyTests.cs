@@ -31,11 +31,11 @@ public class EnemyTests : GameTest
         return body;
     }
 
-    // The next Random.Range(0, 10) is below n.
-    static void RollBelow(int n)
+    // The next Random.Range(0, 10) is below n, or at least n when below is false.
+    static void Roll(int n, bool below = true)
     {
         int seed = 0;
-        do Random.InitState(++seed); while (Random.Range(0, 10) >= n);
+        do Random.InitState(++seed); while (Random.Range(0, 10) < n != below);
         Random.InitState(seed);
     }
 
@@ -125,17 +125,18 @@ public class EnemyTests : GameTest
     {
         Level(); var e = Make("o", "Enemy"); var body = Body(e); var sprite = e.AddComponent<SpriteRenderer>();
         Shaker(e, 0.5f); var h = e.AddComponent<EnemyHealthController>();
-        h.myHealth = 3; h.knockBackForce = 10f; h.flashLength = 0.1f;
+        h.myHealth = 8; h.knockBackForce = 10f; h.flashLength = 0.1f;
         h.hitParticles = Prefab("Hit"); h.deathParticles = blast; h.bigCoin = Prefab("Coin");
         var shot = Make("o", "Bullet"); var bullet = shot.AddComponent<BulletController>();
         bullet.damageToGive = 1; bullet.enabled = false; shot.transform.localScale = new Vector3(-1f, 1f, 1f);
         Step(); Touch(e, shot); Touch(e, shot);
         // one knockback a flash
-        Assert.True(h.myHealth == 1 && Took("Hit") && body.velocity == new Vector2(-1.2f, 0.2f));
-        Assert.Equal(new Color(1f, 0f, 0f, 1f), sprite.color); Frames(0.2f); RollBelow(1);
+        Assert.True(h.myHealth == 6 && Took("Hit") && body.velocity == new Vector2(-1.2f, 0.2f));
+        Assert.Equal(new Color(1f, 0f, 0f, 1f), sprite.color); Frames(0.2f); Roll(1, false);
         Touch(e, Make("o", "Rock"));
         // airborne: no upward push
-        Assert.Equal(new Vector2(0f, 0.2f), body.velocity); Step();
+        Assert.True(body.velocity == new Vector2(0f, 0.2f) && !Took("Coin")); Frames(0.2f); Roll(1);
+        Touch(e, Make("o", "Rock")); Step();
         Assert.True(e == null && Took("Blast") && Took("Coin") && Shake == "SigiMediumExplosion");
     }
 
@@ -149,7 +150,7 @@ public class EnemyTests : GameTest
         c.batHolder = holder; c.bodyParts = new[] { Prefab("Wing") }; c.particleBlast = blast; c.coin = Prefab("Coin");
         Frames(0.5f); Assert.True(anim.GetBool("Awake") && sound.isPlaying && bat.transform.localScale.x == -1f);
         Assert.True(bat.transform.position.x < 4.2f && bat.transform.position == holder.transform.position);
-        Object.Destroy(bat); Step(); RollBelow(2); Frames(0.1f);
+        Object.Destroy(bat); Step(); Roll(2); Frames(0.1f);
         Assert.True(c.bodyParts[0].activeSelf && Took("Blast") && Took("Coin"));
     }
 

@@ -102,6 +102,23 @@ public abstract class GameTest : IDisposable
         return gameManager;
     }
 
+    /// <summary>A Steam build: GameManager started in the first scene, then MainMenu and the level loaded.</summary>
+    protected static void StartSteamBuild(string level)
+    {
+        LoadScene("LanguageSelect");
+        GameManager gameManager = MakeGameManager(true);
+        gameManager.currentHealth = gameManager.currentLives = 3;
+        EngineHost.Step(1f / 60f);
+        LoadScene("MainMenu");
+        LoadScene(level);
+    }
+
+    protected static bool Achieved(string id)
+    {
+        Steamworks.SteamUserStats.GetAchievement(id, out bool achieved);
+        return achieved;
+    }
+
     /// <summary>
     /// A level: GameManager, the camera with ProCamera2D, its boundaries and shake presets and
     /// CameraController, the player, LevelManager and MusicController; one frame runs their Start.

@@ -197,6 +197,9 @@ public class LevelTests : GameTest
         gm.unlockedLevels = gm.sigiFoundInLevels = gm.cavesFound = new bool[21];
         gm.LoadProgress();
         Assert.True(gm.unlockedLevels[6] && gm.sigiFoundInLevels[5] && gm.cavesFound[5]);
+        gm.totalGameTime = 0f;
+        gm.LoadTime();
+        Assert.True(gm.totalGameTime > 0f);
         Frames(1f);
         Assert.Equal("LevelSelect", Scene);
     }
@@ -293,6 +296,7 @@ public class LevelTests : GameTest
     [Fact]
     public void ExtraHealthAndApple()
     {
+        StartSteamBuild("Level2");
         GameObject player = MakeLevel().gameObject;
         LevelManager lm = Find<LevelManager>();
         lm.currentHealth = 2;
@@ -308,8 +312,10 @@ public class LevelTests : GameTest
         Assert.True(lm.healthUpSound.isPlaying);
         Touch(apple, player);
         Assert.Equal(2, lm.currentHealth);
-        Assert.True(Gm.appleEaten && a.buerk.isPlaying && !apple.activeSelf);
+        Assert.True(Gm.appleEaten && a.buerk.isPlaying && !apple.activeSelf && Achieved("ACH_EAT_APPLE"));
         Assert.Equal(new Vector3(4f, 1f, 0f), GameObject.Find("Bits(Clone)").transform.position);
+        Touch(apple, player);
+        Assert.Equal(2, lm.currentHealth);
         Frames(0.05f);
         Assert.True(heart == null);
     }

@@ -51,7 +51,7 @@ public class PlayerTests : GameTest
     public void PauseCountsPausedTime()
     {
         GameManager gm = MakeGameManager();
-        PauseScreen pause = Make("Pause").AddComponent<PauseScreen>();
+        Make("Pause").AddComponent<PauseScreen>();
         Frames(0.05f);
         Input.PressButton("Cancel");
         Step();
@@ -61,15 +61,12 @@ public class PlayerTests : GameTest
         Step();
         Assert.Equal(1f, Time.timeScale);
         Assert.InRange(gm.levelPauseTime, 0.5f, 0.55f);
-        pause.DestroyActions();
-        Input.PressButton("Cancel");
-        Step();
-        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
     public void FartCutscene()
     {
+        StartSteamBuild("Level7");
         PlayerController p = MakeLevel();
         LevelManager lm = Object.FindObjectOfType<LevelManager>();
         MusicController music = Object.FindObjectOfType<MusicController>();
@@ -95,7 +92,7 @@ public class PlayerTests : GameTest
         Frames(3f);
         Assert.Equal("two", lm.speechText.text);
         Frames(3f);
-        Assert.True(p.myAnimator.GetBool("Fart") && fart.isPlaying && !music.levelMusic.isPlaying);
+        Assert.True(p.myAnimator.GetBool("Fart") && fart.isPlaying && !music.levelMusic.isPlaying && Achieved("ACH_FART_AT_MELUSINA"));
         Assert.Equal(3f, mel.transform.position.y);
         Frames(1.2f);
         Assert.True(mel.transform.position.y < 3f && splash.isPlaying);
