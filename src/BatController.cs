@@ -85,7 +85,7 @@ public class BatController : MonoBehaviour
             if (!hasPlayedSound)
             {
                 int spookyBats = Random.Range(0, 2);
-                if(spookyBats < 2)
+                if(spookyBats < 1)
                 {
                     bats.Play();
                 }

@@ -30,6 +30,7 @@ public class BonusXExit : MonoBehaviour
     {
         if (other.tag == "Player" && !thePlayer.hasCollidedWithExit)
         {
+            thePlayer.hasCollidedWithExit = true;
             // Freezes and shields the player, then saves health, lives and coins before leaving.
             thePlayer.invincible = true;
             thePlayer.canMove = false;

@@ -44,10 +44,10 @@ public class Coin : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        // ready never turns false, so a second touch replays the sound while the coin is already
-        // flying.
+        // ready turns false on the first touch, so a coin already flying is not taken again.
         if ((ready == true) && (other.tag == "Player"))
         {
+            ready = false;
             // coinTaken is still false when this runs, so it always sets NoRotation to false.
             myAnimator.SetBool("NoRotation", coinTaken);
             theLevelManager.coinSound.Play();

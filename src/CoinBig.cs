@@ -21,10 +21,9 @@ public class CoinBig : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D other)
     {
 
-        if (other.tag == "Player")
+        // The hidden sprite marks a coin already taken, so touching it again spawns no more.
+        if (other.tag == "Player" && theSpriteRenderer.enabled)
         {
-            // Only the sprite is hidden; the collider stays, so touching it again starts another
-            // coroutine.
             theSpriteRenderer.enabled = false;
             StartCoroutine(CreateCoin());
         }

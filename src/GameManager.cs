@@ -185,7 +185,7 @@ public class GameManager : MonoBehaviour {
 		// carry an Image.
 		pixelation = Camera.main.GetComponent<Pixelation>();
 		
-		StopCoroutine(FadeInCo());
+		StopCoroutine("FadeInCo");
 		
 		blackImage.enabled = true;
 		blackImage.color = new Color(0, 0, 0, 0f);
@@ -233,7 +233,7 @@ public class GameManager : MonoBehaviour {
 	{
 		pixelation = Camera.main.GetComponent<Pixelation>();
 		
-		StopCoroutine(FadeInCo());
+		StopCoroutine("FadeInCo");
 		
 		blackImage.enabled = true;
 		blackImage.color = new Color(0, 0, 0, 0f);
@@ -283,7 +283,7 @@ public class GameManager : MonoBehaviour {
 	{
 		pixelation = Camera.main.GetComponent<Pixelation>();
 		
-		StopCoroutine(FadeInCo());
+		StopCoroutine("FadeInCo");
 		
 		blackImage.enabled = true;
 		blackImage.color = new Color(0, 0, 0, 0f);
@@ -329,7 +329,7 @@ public class GameManager : MonoBehaviour {
 	{
 		pixelation = Camera.main.GetComponent<Pixelation>();
 
-		StopCoroutine(FadeInCo());
+		StopCoroutine("FadeInCo");
 
 		blackImage.enabled = true;
 		blackImage.color = new Color(0, 0, 0, 0f);
@@ -372,7 +372,7 @@ public class GameManager : MonoBehaviour {
 
 	public void FadeIn ()
 	{
-		StartCoroutine(FadeInCo());
+		StartCoroutine("FadeInCo");
     }
 	
 	IEnumerator FadeInCo()

@@ -289,9 +289,9 @@ public class KollesController : MonoBehaviour {
         if (isAlive)
         {
             isShooting = false;
-            // The boss resumes running only if the player has come back down below y = -1;
-            // otherwise the next FixedUpdate starts another volley.
-            if (thePlayer.transform.position.y < -1f)
+            // The boss resumes running once the player is back down at y = 0 or below; otherwise
+            // the next FixedUpdate starts another volley.
+            if (thePlayer.transform.position.y <= 0.0f)
             {
                 running = true;
             }

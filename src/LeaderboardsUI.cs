@@ -73,6 +73,8 @@ public class LeaderboardsUI : MonoBehaviour {
     public void HideLeaderBoard()
     {
         steamLeaderBoardAnim.SetBool("LeaderboardOn", false);
+        scoreLeaderBoardOn = false;
+        timeLeaderBoardOn = false;
     }
 
     private void LeaderBoardAnimations()

@@ -340,6 +340,23 @@ namespace UnityEngine
             EngineHost.coroutines.RemoveAll(c => c.owner == this && c.routine == routine);
         }
 
+        // By name: the method is found as a message is, and only a coroutine started by name stops.
+        public Coroutine StartCoroutine(string methodName)
+        {
+            MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            Coroutine coroutine = StartCoroutine((IEnumerator)method.Invoke(this, null));
+            if (coroutine != null)
+            {
+                coroutine.methodName = methodName;
+            }
+            return coroutine;
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            EngineHost.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName);
+        }
+
         public void StopAllCoroutines()
         {
             EngineHost.coroutines.RemoveAll(c => c.owner == this);
@@ -393,6 +410,7 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator routine;
+        internal string methodName;
         internal object waitingFor;
         internal int frame;
         internal double resumeAt;

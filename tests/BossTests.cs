@@ -164,7 +164,7 @@ public class BossTests : GameTest
         Assert.Equal(new Vector3(2f, 3f, 0f), GameObject.Find("witch(Clone)").transform.position);
         Assert.Equal(x, k.transform.position.x);
 
-        thePlayer.transform.position = new Vector3(0f, -2f, 0f);
+        thePlayer.transform.position = new Vector3(0f, -0.5f, 0f);
         Frames(3.5f);
         Assert.True(k.running);
         Assert.InRange(k.transform.position.x, 2f, 8f);
