@@ -340,7 +340,7 @@ namespace UnityEngine
             EngineHost.coroutines.RemoveAll(c => c.owner == this && c.routine == routine);
         }
 
-        // By name: the method is found as a message is, and only a coroutine started by name stops.
+        // By name: the script's own method starts, and only a coroutine started by name stops by name.
         public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
