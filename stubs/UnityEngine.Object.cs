@@ -335,11 +335,6 @@ namespace UnityEngine
             return coroutine;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineHost.coroutines.RemoveAll(c => c.owner == this && c.routine == routine);
-        }
-
         // By name: the script's own method starts, and only a coroutine started by name stops by name.
         public Coroutine StartCoroutine(string methodName)
         {
