@@ -55,7 +55,7 @@ public class CrowController : MonoBehaviour
             if (pauseCounter < 0)
             {
                 hasLayedEgg = true;
-                var bulletEgg = (GameObject)Instantiate(myBulletEgg, transform.position, transform.rotation);
+                var bulletEgg = Instantiate(myBulletEgg, transform.position, transform.rotation);
                 // The egg moves along localScale.x, so it leaves in the crow's facing direction at
                 // about 2 units per second.
                 bulletEgg.GetComponent<CrowEggBullet>().moveSpeed = 2f * Random.Range(0.9f, 1.1f) * transform.localScale.x;

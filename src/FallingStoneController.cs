@@ -65,7 +65,7 @@ public class FallingStoneController : MonoBehaviour {
          rockFalling.Play();
          fallingStones.SetActive(false);
          theCameraShaker.ShakeCamera();
-         GameObject splash = (GameObject) Instantiate(crashParticles, transform.position, transform.rotation);
+         Instantiate(crashParticles, transform.position, transform.rotation);
          Destroy(gameObject);
       }
    }

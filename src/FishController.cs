@@ -47,10 +47,9 @@ public class FishController : MonoBehaviour
             // Rotate the fish as it falls
             if (myRigidBody.velocity.y < 0)
             {
-                float rotationZ = 0;
                 // Falling speed maps to tilt, reaching the full 90 degrees at 12 units per second
                 // or faster; at 6 units per second the fish tilts 45 degrees.
-                rotationZ = Mathf.Lerp(0f, 90, Mathf.Abs((myRigidBody.velocity.y / 12f)));
+                float rotationZ = Mathf.Lerp(0f, 90, Mathf.Abs(myRigidBody.velocity.y / 12f));
                 // Rotate the EnemyFish by the calculated Z-axis angle
                 transform.rotation = Quaternion.Euler(0f, 0f, rotationZ);
 
@@ -64,10 +63,9 @@ public class FishController : MonoBehaviour
             
             else if (myRigidBody.velocity.y > 0)
             {
-                float rotationZ = 0;
                 // Rising mirrors the fall: tilt runs from 0 to -90, full at 12 units per second
                 // upward.
-                rotationZ       = Mathf.Lerp(0f, -90, Mathf.Abs((myRigidBody.velocity.y / 12f)));
+                float rotationZ = Mathf.Lerp(0f, -90, Mathf.Abs(myRigidBody.velocity.y / 12f));
                 // Rotate the EnemyFish by the calculated Z-axis angle
                 transform.rotation = Quaternion.Euler(0f, 0f, rotationZ);
             }
@@ -97,7 +95,7 @@ public class FishController : MonoBehaviour
             else
             {
                 yield return new WaitForSeconds(timeBetweenJumps * Random.Range(.8f, 1.2f));
-                canJump         = true;
+                canJump = true;
             }
         }
         else

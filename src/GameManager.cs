@@ -271,7 +271,7 @@ public class GameManager : MonoBehaviour {
 		yield return new WaitForSecondsRealtime(0.036f);
 		yield return new WaitForSecondsRealtime(0.1f);
 
-		AsyncOperation operation = SceneManager.LoadSceneAsync(sceneIndex);
+		SceneManager.LoadSceneAsync(sceneIndex);
 	}
 
 	public void LoadSceneByName (string sceneName)
@@ -367,7 +367,7 @@ public class GameManager : MonoBehaviour {
 		yield return new WaitForSecondsRealtime(0.036f);
 		yield return new WaitForSecondsRealtime(0.1f);
 
-		AsyncOperation operation = SceneManager.LoadSceneAsync(sceneName);
+		SceneManager.LoadSceneAsync(sceneName);
 	}
 
 	public void FadeIn ()
@@ -588,11 +588,11 @@ public class GameManager : MonoBehaviour {
 		// 1234.7 becomes 1234.
 		if (bestTimeEver == 0)
 		{
-			bestTimeEver = (Mathf.FloorToInt(bestScoreTime));
+			bestTimeEver = Mathf.FloorToInt(bestScoreTime);
 		}
 		else if (bestScoreTime <= bestTimeEver)
 		{
-			bestTimeEver = (Mathf.FloorToInt(bestScoreTime));
+			bestTimeEver = Mathf.FloorToInt(bestScoreTime);
 		}
 		
 		
