@@ -17,7 +17,7 @@ public class BossFartBullet : MonoBehaviour {
         // Multiplying by the boss's x scale sends the bullet the way the boss faces, e.g. speed 5
         // at scale -1 becomes about -4.5 to -5.5.
         moveSpeedX *= theBoss.transform.localScale.x * Random.Range(0.9f, 1.1f);
-        myRigidBody.velocity = (new Vector3(moveSpeedX, moveSpeedY, 0) );
+        myRigidBody.velocity = new Vector3(moveSpeedX, moveSpeedY, 0);
         myRigidBody.angularVelocity = rotationForce;
 	}
     private void OnTriggerEnter2D(Collider2D other)

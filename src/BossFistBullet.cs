@@ -15,7 +15,7 @@ public class BossFistBullet : MonoBehaviour {
         // faces left or right.
         rotationForce = 480f * theBoss.transform.localScale.x;
         moveSpeedX *= theBoss.transform.localScale.x * Random.Range(0.9f, 1.1f);
-        myRigidBody.velocity = (new Vector3(moveSpeedX, 0, 0));
+        myRigidBody.velocity = new Vector3(moveSpeedX, 0, 0);
         myRigidBody.angularVelocity = rotationForce;
 	}
     private void OnTriggerEnter2D(Collider2D other)

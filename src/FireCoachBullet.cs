@@ -17,7 +17,7 @@ public class FireCoachBullet : MonoBehaviour {
 	}
 
 	void OnTriggerEnter2D (Collider2D other) {
-      if(other.tag == "Player" || other.tag == "Ground" || other.tag == ("Wall")){
+      if(other.tag == "Player" || other.tag == "Ground" || other.tag == "Wall"){
          Instantiate(particlesBlast, transform.position, transform.rotation);
          Destroy(gameObject);
       }

@@ -64,12 +64,12 @@ public class LevelDoor : MonoBehaviour {
         if (distanceToPlayer < 0.3f && gameManager.sigiFoundInLevels[myLevelNumber] && myLevelNumber != 0)
         {
             // levelTitles needs an entry for every language index.
-            theLevelSelector.textToDisplay = "* " + levelTitles[gameManager.currentGameLanguage] + " *"; ;
+            theLevelSelector.textToDisplay = "* " + levelTitles[gameManager.currentGameLanguage] + " *";
             theLevelSelector.UpdateLevelsText();
         }
         else if (distanceToPlayer < 0.3f)
         {
-            theLevelSelector.textToDisplay = levelTitles[gameManager.currentGameLanguage]; ;
+            theLevelSelector.textToDisplay = levelTitles[gameManager.currentGameLanguage];
             theLevelSelector.UpdateLevelsText();
         }
     }
